@@ -1,0 +1,7 @@
+// Plain stand-in for the Unity engine's UnityEngine.MonoBehaviour.
+namespace UnityEngine
+{
+	public class MonoBehaviour : Component
+	{
+	}
+}
