@@ -358,27 +358,11 @@ namespace Hive.Json
 			switch (node.NodeType)
 			{
 				case JsonNodeType.Array:
-					var separator = '[';
-					foreach (var item in (JsonArray)node)
-					{
-						_writer.Write(separator);
-						separator = ',';
-						WriteNode(item);
-					}
-					Write(separator == '[' ? "[]" : "]");
+					WriteArrayNode((JsonArray)node);
 					break;
 
 				case JsonNodeType.Object:
-					separator = '{';
-					foreach (var kv in (JsonObject)node)
-					{
-						_writer.Write(separator);
-						separator = ',';
-						WriteString(kv.Key);
-						_writer.Write(':');
-						WriteNode(kv.Value);
-					}
-					Write(separator == '{' ? "{}" : "}");
+					WriteObjectNode((JsonObject)node);
 					break;
 
 				case JsonNodeType.Boolean:
@@ -409,6 +393,40 @@ namespace Hive.Json
 				default:
 					throw new FormatException();
 			}
+		}
+
+		private void WriteArrayNode(JsonArray node)
+		{
+			_writer.Write('[');
+			var first = true;
+			foreach (var item in node)
+			{
+				if (!first)
+				{
+					_writer.Write(',');
+				}
+				first = false;
+				WriteNode(item);
+			}
+			_writer.Write(']');
+		}
+
+		private void WriteObjectNode(JsonObject node)
+		{
+			_writer.Write('{');
+			var first = true;
+			foreach (var kv in node)
+			{
+				if (!first)
+				{
+					_writer.Write(',');
+				}
+				first = false;
+				WriteString(kv.Key);
+				_writer.Write(':');
+				WriteNode(kv.Value);
+			}
+			_writer.Write('}');
 		}
 
 		/// <summary>
