@@ -50,6 +50,12 @@ namespace Hive.Tests
 			Assert.False(node.TryGetInt32("s", out number));
 			Assert.False(node.TryGetInt32("missing", out number));
 			Assert.Null(node.OptObject("s"));
+			node.Add("n", (JsonNode)null);
+			JsonArray array;
+			JsonObject child;
+			Assert.False(node.TryGetArray("n", out array));
+			Assert.False(node.TryGetObject("n", out child));
+			node.Remove("n");
 
 			var other = new JsonObject();
 			other.Set("s", "new");
@@ -124,6 +130,12 @@ namespace Hive.Tests
 			Assert.False(node.TryGetInt32(2, out number));
 			Assert.True(node.TryGetInt32(1, out number));
 			Assert.Equal(2, number);
+			node.Add((JsonNode)null);
+			JsonArray array;
+			JsonObject child;
+			Assert.False(node.TryGetArray(2, out array));
+			Assert.False(node.TryGetObject(2, out child));
+			node.Remove(2);
 
 			node.AddRange(node);
 			Assert.Equal(4, node.Count);

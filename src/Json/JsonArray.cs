@@ -197,7 +197,7 @@ namespace Hive.Json
 			value = null;
 			if (index >= 0 && index < _collection.Count)
 			{
-				value = _collection[index].AsArray;
+				value = _collection[index]?.AsArray;
 			}
 			return (value != null);
 		}
@@ -226,7 +226,7 @@ namespace Hive.Json
 			value = null;
 			if (index >= 0 && index < _collection.Count)
 			{
-				value = _collection[index].AsObject;
+				value = _collection[index]?.AsObject;
 			}
 			return (value != null);
 		}

@@ -242,7 +242,7 @@ namespace Hive.Json
 			{
 				return false;
 			}
-			value = jsonNode.AsArray;
+			value = jsonNode?.AsArray;
 			return value != null;
 		}
 
@@ -285,7 +285,7 @@ namespace Hive.Json
 			{
 				return false;
 			}
-			value = jsonNode.AsObject;
+			value = jsonNode?.AsObject;
 			return value != null;
 		}
 
