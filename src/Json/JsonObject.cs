@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Hive.Json
 {
-	public class JsonObject : JsonNode, System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, JsonNode>>, System.Collections.IEnumerable
+	public class JsonObject : JsonNode, IEnumerable<KeyValuePair<string, JsonNode>>
 	{
 		public override JsonNodeType NodeType
 		{
@@ -66,18 +66,18 @@ namespace Hive.Json
 			// Matches by reference identity, not by value, so an equal but distinct node is not
 			// found. Only the first key holding this instance is removed, even if the same node is
 			// stored under several keys.
-			string text = null;
+			string key = null;
 			foreach (KeyValuePair<string, JsonNode> keyValuePair in this._collection)
 			{
 				if (object.ReferenceEquals(keyValuePair.Value, node))
 				{
-					text = keyValuePair.Key;
+					key = keyValuePair.Key;
 					break;
 				}
 			}
 			// The null check keeps a missing node from reaching Dictionary.Remove, which throws on
 			// a null key.
-			return text != null && this._collection.Remove(text);
+			return key != null && this._collection.Remove(key);
 		}
 
 		public override bool Remove(string key)
@@ -148,7 +148,7 @@ namespace Hive.Json
 		/// </summary>
 		private bool ParsePath(string path, bool create, out JsonNode parentNode, out string key)
 		{
-			string[] array = path.Split(new char[]
+			string[] segments = path.Split(new char[]
 			{
 				'/',
 				'.'
@@ -156,34 +156,34 @@ namespace Hive.Json
 			// String.Split never returns null or an empty array, so this throw is never reached.
 			// An empty path yields a single empty key, and "a..b" yields an empty middle segment
 			// that is looked up like any other name.
-			if (array == null || array.Length < 1)
+			if (segments == null || segments.Length < 1)
 			{
 				throw new System.FormatException("Invalid path");
 			}
-			int num = array.Length - 1;
-			key = array[num];
+			int keyIndex = segments.Length - 1;
+			key = segments[keyIndex];
 			parentNode = null;
-			JsonNode jsonNode = this;
-			for (int i = 0; i < num; i++)
+			JsonNode parent = this;
+			for (int i = 0; i < keyIndex; i++)
 			{
 				// OptObject returns null both when the name is absent and when the stored node is
 				// not an object. In create mode, an existing non-object value at an intermediate
 				// name is replaced by a new empty object.
-				JsonNode jsonNode2 = jsonNode.OptObject(array[i]);
-				if (jsonNode2 == null)
+				JsonNode child = parent.OptObject(segments[i]);
+				if (child == null)
 				{
 					if (!create)
 					{
 						return false;
 					}
-					jsonNode2 = new JsonObject();
+					child = new JsonObject();
 					// Set rather than Add, so replacing a stored non-object value here does not
 					// throw on the duplicate key.
-					jsonNode.Set(array[i], jsonNode2);
+					parent.Set(segments[i], child);
 				}
-				jsonNode = jsonNode2;
+				parent = child;
 			}
-			parentNode = jsonNode;
+			parentNode = parent;
 			return true;
 		}
 
@@ -367,11 +367,11 @@ namespace Hive.Json
 		/// </summary>
 		public bool GetBooleanFromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetBoolean(text);
+				return jsonNode.GetBoolean(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -475,11 +475,11 @@ namespace Hive.Json
 
 		public int GetInt32FromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetInt32(text);
+				return jsonNode.GetInt32(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -580,11 +580,11 @@ namespace Hive.Json
 
 		public long GetInt64FromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetInt64(text);
+				return jsonNode.GetInt64(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -685,11 +685,11 @@ namespace Hive.Json
 
 		public uint GetUInt32FromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetUInt32(text);
+				return jsonNode.GetUInt32(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -790,11 +790,11 @@ namespace Hive.Json
 
 		public ulong GetUInt64FromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetUInt64(text);
+				return jsonNode.GetUInt64(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -895,11 +895,11 @@ namespace Hive.Json
 
 		public float GetSingleFromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetSingle(text);
+				return jsonNode.GetSingle(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -1000,11 +1000,11 @@ namespace Hive.Json
 
 		public double GetDoubleFromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetDouble(text);
+				return jsonNode.GetDouble(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
@@ -1112,11 +1112,11 @@ namespace Hive.Json
 
 		public string GetStringFromPath(string path)
 		{
-			string text;
+			string key;
 			JsonNode jsonNode;
-			if (this.ParsePath(path, false, out jsonNode, out text))
+			if (this.ParsePath(path, false, out jsonNode, out key))
 			{
-				return jsonNode.GetString(text);
+				return jsonNode.GetString(key);
 			}
 			throw new System.Exception(string.Format("node '{0}' is not found", path));
 		}
