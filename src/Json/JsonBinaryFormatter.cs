@@ -273,8 +273,8 @@ namespace Hive.Json
 		{
 			if (node == null)
 			{
-				// Type byte 0 followed by the -1 count marker.
-				_writer.Write((byte)0);
+				// Object type byte followed by the -1 count marker, read back as null.
+				_writer.Write((byte)JsonNodeType.Object);
 				_writer.Write(JSON_OBJECT_NULL);
 				return;
 			}
