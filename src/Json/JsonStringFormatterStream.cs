@@ -24,13 +24,13 @@ namespace Hive.Json
 			}
 			set
 			{
-				this._reader.BaseStream.Position = (long)value;
+				this._reader.BaseStream.Position = value;
 			}
 		}
 
 		public void MovePositionBy(int delta)
 		{
-			this._reader.BaseStream.Seek((long)delta, SeekOrigin.Current);
+			this._reader.BaseStream.Seek(delta, SeekOrigin.Current);
 		}
 
 		public bool ReadChar(out char c)
