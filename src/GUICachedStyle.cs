@@ -5,7 +5,7 @@ namespace Hive
 {
 	public class GUICachedStyle
 	{
-		private bool _maked;
+		private bool _created;
 		private GUIStyle _style;
 		private Func<GUIStyle> _creator;
 
@@ -17,7 +17,7 @@ namespace Hive
 		public GUIStyle GetStyle()
 		{
 			// The flag, not a null check, keeps the creator to one call even when it returns null.
-			if (!_maked)
+			if (!_created)
 			{
 				if (_creator != null)
 				{
@@ -28,7 +28,7 @@ namespace Hive
 					_style = new GUIStyle();
 				}
 
-				_maked = true;
+				_created = true;
 			}
 
 			return _style;
